@@ -54,7 +54,7 @@ namespace ALTELIN.ViewModels
                 // at a new date group.
                 foreach (Program p in programList)
                 {
-                    var pvm = new ProgramVM(p);
+                    var pvm = new ProgramEvaluationVM(p);
                     if (DesignPair)
                     {
                         pvm.ColorCell = StyleApp.COLOR_PAIR;

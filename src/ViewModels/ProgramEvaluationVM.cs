@@ -9,7 +9,7 @@ namespace ALTELIN.ViewModels
     {
         private int _rating;
         
-        public ProgramEvaluationVM(ALTELIN.Models.Program program) : base(program) { }
+        public ProgramEvaluationVM(ALTELIN.Models.Program program) : base(program) { _rating = program.Rating; }
 
         public int Rating
         {

@@ -298,7 +298,7 @@ namespace ALTELIN.Views {
                 }
             };
 
-            grid.SetBinding(BackgroundColorProperty, "ColorCell");
+            grid.SetBinding(VisualElement.BackgroundColorProperty, "ColorCell");
 
             // Fixed 100×100 size keeps rows even whatever the logo's pixel size.
             Image image = new Image {
@@ -360,7 +360,7 @@ namespace ALTELIN.Views {
                 }
             };
 
-            grid.SetBinding(BackgroundColorProperty, "ColorCell");
+            grid.SetBinding(VisualElement.BackgroundColorProperty, "ColorCell");
 
             Label title = new Label {
                 Style = StyleApp.TitleSponsor

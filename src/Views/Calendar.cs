@@ -25,7 +25,7 @@ namespace ALTELIN.Views
 
             NavigationPage.SetHasNavigationBar(this, true);
             // The page's busy indicator follows the view model's IsBusy.
-            SetBinding(Page.IsBusyProperty, "IsBusy");
+            this.SetBinding(Page.IsBusyProperty, "IsBusy");
 
 
             StackLayout content = new StackLayout();

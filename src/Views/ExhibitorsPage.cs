@@ -197,7 +197,7 @@ namespace ALTELIN.Views
 
             // Cells are recycled, so the background must come from a binding rather than be set
             // once.
-            cellWrapper.SetBinding(BackgroundColorProperty, "ColorCell");
+            cellWrapper.SetBinding(VisualElement.BackgroundColorProperty, "ColorCell");
 
             View = cellWrapper;
         }

@@ -31,7 +31,7 @@ namespace ALTELIN.Views
             BackgroundColor = StyleApp.COLOR_BACKGROUND;
             // IsBusy is bound to the view model so the platform busy indicator follows its loading
             // state.
-            SetBinding(ContentPage.IsBusyProperty, "IsBusy");
+            this.SetBinding(ContentPage.IsBusyProperty, "IsBusy");
 
             NavigationPage.SetHasNavigationBar(this, true);
 

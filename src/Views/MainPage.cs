@@ -53,7 +53,7 @@ namespace ALTELIN.Views
 		private void BuildView()
 		{
 			Title = "Home";
-			SetBinding(IsBusyProperty, "IsBusy");
+			this.SetBinding(IsBusyProperty, "IsBusy");
 			this.BackgroundColor = StyleApp.COLOR_BACKGROUND;
 			NavigationPage.SetHasNavigationBar (this, true);
 

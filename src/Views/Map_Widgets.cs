@@ -72,7 +72,7 @@ namespace ALTELIN.Views
 		private void BuildView()
 		{
 			// The title follows the exhibitor's SOCIETE property through the binding context.
-			SetBinding (TitleProperty, "SOCIETE");
+			this.SetBinding (TitleProperty, "SOCIETE");
 			this.BackgroundColor = StyleApp.COLOR_BACKGROUND;
 			NavigationPage.SetHasNavigationBar(this, true);
 
@@ -198,7 +198,7 @@ namespace ALTELIN.Views
 		private void BuildView () {
 			Title = "Map of Symposium Area";
 			this.BackgroundColor = StyleApp.COLOR_BACKGROUND;
-			SetBinding (IsBusyProperty, "IsBusy");
+			this.SetBinding (IsBusyProperty, "IsBusy");
 			NavigationPage.SetHasNavigationBar (this, true);
 
 			Grid DashGrid = new Grid ();

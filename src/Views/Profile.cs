@@ -1,9 +1,9 @@
 using ALTELIN.ViewModels;
 using Xamarin.Forms;
 using ZXing.Net.Mobile.Forms;
-using ALTELIN.Model;
+using ALTELIN.Models;
 
-using ALTELIN.Data;
+using ALTELIN.DataBase;
 using ALTELIN.Util;
 
 namespace ALTELIN.Views

@@ -28,7 +28,7 @@ namespace ALTELIN.Views
         {
             Title = "Sessions";
             BackgroundColor = StyleApp.COLOR_BACKGROUND;
-            SetBinding(IsBusyProperty, "IsBusy");
+            this.SetBinding(IsBusyProperty, "IsBusy");
             NavigationPage.SetHasNavigationBar(this, true);
             StackLayout stackLayout = new StackLayout();
             #region Commenter des éléments pour les non WP

@@ -31,7 +31,7 @@ namespace ALTELIN.Views
         {
             Title = "Rooms";
             BackgroundColor = StyleApp.COLOR_BACKGROUND;
-            SetBinding(IsBusyProperty, "IsBusy");
+            this.SetBinding(IsBusyProperty, "IsBusy");
             NavigationPage.SetHasNavigationBar(this, true);
             StackLayout stackLayout = new StackLayout();
             #region Commenter des éléments pour les non WP
@@ -55,13 +55,15 @@ namespace ALTELIN.Views
 
             _listView.SetBinding(ItemsView<Cell>.ItemsSourceProperty, "Obsv");
 
-            // There is no null check and no de-selection here, so the same room cannot be reopened
-            // by tapping it again until another row is selected.
+            // Clearing the selection lets the same room be opened again; the null that clearing
+            // raises is ignored.
             _listView.ItemSelected += (e, s) =>
             {
+                if (s.SelectedItem == null) return;
                 // The tapped room name replaces the incoming room filter for the next page.
                 var companie = (s.SelectedItem as CategorieRooms).NomRooms;
                 Navigation.PushAsync(new ProgramPresentation(_date, companie, _lnAndfnSpeaker));
+                ((ListView)e).SelectedItem = null; //de-select
             };
             stackLayout.Children.Add(_listView);
             Content = stackLayout;

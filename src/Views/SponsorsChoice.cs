@@ -23,7 +23,7 @@ namespace ALTELIN.Views
             NavigationPage.SetHasNavigationBar(this, true);
 
             // The page's busy indicator follows the view model's IsBusy.
-            SetBinding(IsBusyProperty, "IsBusy");
+            this.SetBinding(IsBusyProperty, "IsBusy");
 
             var stack = new StackLayout();
 
