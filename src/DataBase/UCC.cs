@@ -183,7 +183,7 @@ namespace ALTELIN.DataBase
         public Task<List<Program>> GetSpeakers(double? psp_id = null)
         {
             return Task.Run(() => Db.Table<Program>().ToList()
-                .Where(p => psp_id == null || p.Psp_id == psp_id)
+                .Where(p => !string.IsNullOrEmpty(p.SpeakLN) && (psp_id == null || p.Psp_id == psp_id))
                 .Distinct(new SpeakerComparer()).ToList());
         }
         #endregion
