@@ -93,8 +93,26 @@ namespace Phone
         public string GetHash(string input) { throw new NotSupportedException(); }
         public string GetMD5Hash(string input) { throw new NotSupportedException(); }
         public Task<Stream> GetStreamAsync(Uri uri, CancellationToken cancellationToken) { throw new NotSupportedException(); }
-        public IIsolatedStorageFile GetUserStoreForApplication() { throw new NotSupportedException(); }
+        public IIsolatedStorageFile GetUserStoreForApplication() { return new PhoneStore(); }
         public void QuitApplication() { throw new NotSupportedException(); }
+    }
+
+    /// <summary>
+    /// The application's own files (Xamarin.Forms keeps its image cache there), in a folder of
+    /// the temporary folder.
+    /// </summary>
+    public class PhoneStore : IIsolatedStorageFile
+    {
+        private static readonly string Root = Path.Combine(Path.GetTempPath(), "altelin-phone-store");
+
+        private static string Full(string path) { return Path.Combine(Root, path); }
+
+        public Task CreateDirectoryAsync(string path) { Directory.CreateDirectory(Full(path)); return Task.CompletedTask; }
+        public Task<bool> GetDirectoryExistsAsync(string path) { return Task.FromResult(Directory.Exists(Full(path))); }
+        public Task<bool> GetFileExistsAsync(string path) { return Task.FromResult(File.Exists(Full(path))); }
+        public Task<DateTimeOffset> GetLastWriteTimeAsync(string path) { return Task.FromResult(new DateTimeOffset(File.GetLastWriteTimeUtc(Full(path)))); }
+        public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access) { return Task.FromResult<Stream>(File.Open(Full(path), mode, access)); }
+        public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access, FileShare share) { return Task.FromResult<Stream>(File.Open(Full(path), mode, access, share)); }
     }
 
     public class PhoneInfo : DeviceInfo
