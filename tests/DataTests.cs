@@ -36,7 +36,7 @@ namespace ALTELIN.Tests
         public async Task FiltersNarrowByDayRoomAndPersonAndEmptyOnesKeepAll()
         {
             var days = await UCC.INSTANCE.GetDateProgram();
-            Assert.Equal(new[] { "15/03/2016", "16/03/2016", "17/03/2016" }, days);
+            Assert.Equal(new[] { "2016-03-15", "2016-03-16", "2016-03-17" }, days);
             Assert.Equal(new[] { "Auditorium", "Room 211", "Room 313" }, (await UCC.INSTANCE.GetRoomProgram()).OrderBy(r => r));
 
             Assert.Equal(2, (await UCC.INSTANCE.GetSessions(days[0], "")).Count);

@@ -117,15 +117,15 @@ namespace ALTELIN.Tests
             var lists = Find<ListView>(speaker);
             Assert.Equal(new[]
             {
-                "Opening Session | Auditorium | 15/03/2016, 09:00 - 10:30",
-                "Airway Management | Room 211 | 15/03/2016, 11:00 - 12:00",
-                "Closing Session | Auditorium | 17/03/2016, 15:00 - 15:30"
+                "Opening Session | Auditorium | 2016-03-15, 09:00 - 10:30",
+                "Airway Management | Room 211 | 2016-03-15, 11:00 - 12:00",
+                "Closing Session | Auditorium | 2016-03-17, 15:00 - 15:30"
             }, Rows(lists[0]));
             Assert.Equal(new[]
             {
-                "Welcome and congress overview | Auditorium | Tuesday 15/03/2016, 09:00 - 09:20",
-                "Video laryngoscopy | Room 211 | Tuesday 15/03/2016, 11:30 - 12:00",
-                "Awards and farewell | Auditorium | Thursday 17/03/2016, 15:00 - 15:30"
+                "Welcome and congress overview | Auditorium | Tuesday 2016-03-15, 09:00 - 09:20",
+                "Video laryngoscopy | Room 211 | Tuesday 2016-03-15, 11:30 - 12:00",
+                "Awards and farewell | Auditorium | Thursday 2016-03-17, 15:00 - 15:30"
             }, Rows(lists[1]));
 
             lists[0].SelectedItem = Items(lists[0])[1];

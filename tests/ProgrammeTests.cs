@@ -55,14 +55,14 @@ namespace ALTELIN.Tests
         {
             var navigation = new NavigationPage(new Views.Program());
             var pickers = await Pickers(navigation.CurrentPage, 9);
-            Assert.Equal(new[] { " - ", "15/03/2016", "16/03/2016", "17/03/2016" }, pickers[0].Items);
+            Assert.Equal(new[] { " - ", "2016-03-15", "2016-03-16", "2016-03-17" }, pickers[0].Items);
             Assert.Equal(new[] { " - ", "Auditorium", "Room 211", "Room 313" }, pickers[1].Items);
             Assert.Equal(new[] { " - ", "Dubois Sophie", "Garcia Maria", "Larsen Erik", "Novak Olga", "Rossi Nadia", "Smith John", "Tanaka Hiroshi", "Weber Lukas" }, pickers[2].Items);
 
             Click(Find<Button>(navigation.CurrentPage).Single());
             var sessions = Top(navigation);
             var rows = await Rows(sessions);
-            Assert.Equal(new[] { "15/03/2016", "16/03/2016", "17/03/2016" }, ((ProgramPresentationVM)sessions.BindingContext).Obsv.Select(g => g.Key));
+            Assert.Equal(new[] { "2016-03-15", "2016-03-16", "2016-03-17" }, ((ProgramPresentationVM)sessions.BindingContext).Obsv.Select(g => g.Key));
             Assert.Equal(new[] { "Opening Session", "Auditorium", "09:00 - 10:30" }, Texts(rows[0]));
             Assert.Equal(new[] { "Opening Session", "Airway Management", "Brain Monitoring", "Cardiac Output", "Ventilation", "Closing Session" }, rows.Select(r => Texts(r)[0]));
 
@@ -71,7 +71,7 @@ namespace ALTELIN.Tests
             Assert.IsType<ProgramLvl2>(presentations);
             rows = await Rows(presentations);
             Assert.Equal(new[] { "Welcome and congress overview", "Sepsis in 2016: what has changed", "Fluid therapy revisited" }, rows.Select(r => Texts(r)[0]));
-            Assert.Equal(new[] { "Sepsis in 2016: what has changed", "Auditorium", "Tuesday 15/03/2016, 09:20 - 10:00", "Anna Keller, Pierre Martin", "" }, Texts(rows[1]));
+            Assert.Equal(new[] { "Sepsis in 2016: what has changed", "Auditorium", "Tuesday 2016-03-15, 09:20 - 10:00", "Anna Keller, Pierre Martin", "" }, Texts(rows[1]));
 
             Find<ListView>(presentations).Single().SelectedItem = rows[1].BindingContext;
             var faculty = Top(navigation);
@@ -111,7 +111,7 @@ namespace ALTELIN.Tests
 
                 var calendar = new Views.Calendar();
                 var rows = await Rows(calendar);
-                Assert.Equal("16/03/2016", ((CalendarVM)calendar.BindingContext).Obsv.Single(g => g.Any(p => p.PRS_ID == 108)).Key);
+                Assert.Equal("2016-03-16", ((CalendarVM)calendar.BindingContext).Obsv.Single(g => g.Any(p => p.PRS_ID == 108)).Key);
                 var inCalendar = rows.Single(r => ((ProgramVM)r.BindingContext).PRS_ID == 108);
                 Activate(inCalendar.ContextActions.Single());
                 Assert.DoesNotContain(((CalendarVM)calendar.BindingContext).Obsv.SelectMany(g => g), p => p.PRS_ID == 108);
@@ -136,7 +136,7 @@ namespace ALTELIN.Tests
         {
             var navigation = new NavigationPage(new Views.Evaluation());
             var pickers = await Pickers(navigation.CurrentPage, 4);
-            Pick(pickers[0], "17/03/2016");
+            Pick(pickers[0], "2016-03-17");
             Click(Find<Button>(navigation.CurrentPage).Single());
             var sessions = Top(navigation);
             Assert.Equal(new[] { "Closing Session", "Ventilation" }, (await Rows(sessions)).Select(r => Texts(r)[0]));
@@ -161,7 +161,7 @@ namespace ALTELIN.Tests
             {
                 Tap(Find<Image>(rows[0])[note - 1]);
                 await Until(() => UCC.INSTANCE.GetPresentationFromSession("", "", 5).Result.Single(p => p.Prs_id == 110).Rating == note);
-                rows = await Rows(new EvaluationPresentation("17/03/2016", "", 5));
+                rows = await Rows(new EvaluationPresentation("2016-03-17", "", 5));
                 Assert.Equal(note, Find<RatingStars>(rows[0]).Single().Rating);
                 Assert.Equal(0, Find<RatingStars>(rows[1]).Single().Rating);
             }
@@ -178,7 +178,7 @@ namespace ALTELIN.Tests
             var navigation = new NavigationPage(new Views.Program());
             var pickers = await Pickers(navigation.CurrentPage, 9);
             var button = Find<Button>(navigation.CurrentPage).Single();
-            Pick(pickers[0], "16/03/2016");
+            Pick(pickers[0], "2016-03-16");
             Pick(pickers[1], "Auditorium");
             Click(button);
             Assert.Equal(new[] { "Cardiac Output" }, (await Rows(Top(navigation))).Select(r => Texts(r)[0]));
@@ -190,9 +190,9 @@ namespace ALTELIN.Tests
             Click(button);
             var sessions = Top(navigation);
             Assert.Equal(new[] { "Opening Session", "Brain Monitoring" }, (await Rows(sessions)).Select(r => Texts(r)[0]));
-            Assert.Equal(new[] { "15/03/2016", "16/03/2016" }, ((ProgramPresentationVM)sessions.BindingContext).Obsv.Select(g => g.Key));
+            Assert.Equal(new[] { "2016-03-15", "2016-03-16" }, ((ProgramPresentationVM)sessions.BindingContext).Obsv.Select(g => g.Key));
 
-            var rooms = new ProgrammeSearchPlace("15/03/2016", "", "Smith John");
+            var rooms = new ProgrammeSearchPlace("2016-03-15", "", "Smith John");
             Assert.Equal(new[] { "Auditorium 1", "Room 211 1", "Room 313 0" }, (await Rows(rooms)).Select(r => string.Join(" ", Texts(r))));
             var all = new ProgramPresentationVM(null, null, null);
             await Until(() => !all.IsBusy);
@@ -219,7 +219,7 @@ namespace ALTELIN.Tests
 
                 var sessions = new ProgramPresentationVM("", "", "");
                 await Until(() => !sessions.IsBusy);
-                Assert.Equal(new[] { "15/03/2016", "16/03/2016", "17/03/2016" }, sessions.Obsv.Select(g => g.Key));
+                Assert.Equal(new[] { "2016-03-15", "2016-03-16", "2016-03-17" }, sessions.Obsv.Select(g => g.Key));
                 Assert.Equal(new[] { "Opening Session", "Airway Management", "Brain Monitoring", "Cardiac Output", "Ventilation", "Closing Session" },
                     sessions.Obsv.SelectMany(g => g).Select(p => p.SES_NAME));
 
@@ -229,7 +229,7 @@ namespace ALTELIN.Tests
 
                 var calendar = new CalendarVM();
                 await Until(() => !calendar.IsBusy);
-                Assert.Equal(new[] { "15/03/2016", "17/03/2016" }, calendar.Obsv.Select(g => g.Key));
+                Assert.Equal(new[] { "2016-03-15", "2016-03-17" }, calendar.Obsv.Select(g => g.Key));
                 Assert.Equal(new double[] { 101, 102, 111 }, calendar.Obsv.SelectMany(g => g).Select(p => p.PRS_ID).Where(id => id != 112));
                 Assert.All(calendar.Obsv.SelectMany(g => g), p => Assert.Equal("In my congress", p.IsInCalString));
             }

@@ -28,7 +28,7 @@ namespace ALTELIN.DataBase
         /// <summary>
         /// One string per day: the day lists, the filters and the group keys all use it.
         /// </summary>
-        public const string DAY_FORMAT = "dd/MM/yyyy";
+        public const string DAY_FORMAT = "yyyy-MM-dd";
 
         private SQLiteConnection _db;
 

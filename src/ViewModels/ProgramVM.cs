@@ -61,7 +61,7 @@ namespace ALTELIN.ViewModels
         }
 
         /// <summary>
-        /// For example "Tuesday 15/03/2016, 09:00 - 09:20".
+        /// For example "Tuesday 2016-03-15, 09:00 - 09:20".
         /// </summary>
         public string DATE_PRS
         {
