@@ -3,9 +3,9 @@ using System.Linq;
 using System.Threading;
 using ALTELIN.DataBase;
 using ALTELIN.Views;
-using Xamarin.Forms.Internals;
 using Phone;
 using Xamarin.Forms;
+using Xamarin.Forms.Internals;
 
 namespace ALTELIN.Start
 {
@@ -36,13 +36,13 @@ namespace ALTELIN.Start
             }
 
             // The splash pops itself when its timer ends; the phone then shows the page below.
-            var stack = app.MainPage.Navigation.NavigationStack;
-            while (stack.Last() is Pub)
+            while (Pub.IsShow)
                 Thread.Sleep(100);
             lock (PhonePlatform.MainThread)
                 app.MainPage.SendAppearing();
-            Thread.Sleep(500);
+            Thread.Sleep(500); // Home counts the unread messages in the background
 
+            var stack = app.MainPage.Navigation.NavigationStack;
             Console.WriteLine("pages: " + string.Join(" > ", stack.Select(p => p.Title)));
             var home = (MainPage)stack.First();
             foreach (var tile in ((RelativeLayout)home.Content).Children.OfType<Grid>().Single().Children.OfType<DashWidgetView>())

@@ -62,6 +62,7 @@ namespace ALTELIN.ViewModels
                 IsBusy = true;
                 Obsv.Clear();
 
+                var sessions = await UCC.INSTANCE.GetSessions(date, room, lnAndfnSpeaker);
                 var rooms = (await UCC.INSTANCE.GetRoomProgram()).Where(r => string.IsNullOrEmpty(room) || r == room).OrderBy(r => r);
                 bool DesignPair = true;
                 foreach (var r in rooms)
@@ -69,7 +70,7 @@ namespace ALTELIN.ViewModels
                     Obsv.Add(new CategorieRooms
                     {
                         NomRooms = r,
-                        NbResult = (await UCC.INSTANCE.GetSessions(date, r, lnAndfnSpeaker)).Count,
+                        NbResult = sessions.Count(s => s.Cro_name == r),
                         Color = DesignPair ? StyleApp.COLOR_PAIR : StyleApp.COLOR_IMPAIR
                     });
                     DesignPair = !DesignPair;
