@@ -65,7 +65,6 @@ namespace ALTELIN.Tests
                 await Until(() => badge.Text == "1");
 
                 AddServerNews("The poster walk starts at 13:00.", 17);
-                await UCC.INSTANCE.GetNewsFromRemoteDB();
                 foreach (var file in served.Keys.Where(f => f != NewsFile))
                     File.WriteAllText(file, served[file].Replace("Room 313", "Room 505").Replace("Zenith Imaging", "Zenith Optics"));
                 Activate(home.ToolbarItems.Single(t => t.Text == "Refresh"));

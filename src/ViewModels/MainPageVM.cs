@@ -55,7 +55,7 @@ namespace ALTELIN.ViewModels
 
 		private Command _refreshData;
 		/// <summary>
-		/// Reloads the programme, the exhibitors and the satellites from the server.
+		/// Fetches the news and reloads the programme, the exhibitors and the satellites from the server.
 		/// </summary>
 		public Command RefreshData
 		{
@@ -74,6 +74,7 @@ namespace ALTELIN.ViewModels
 			RefreshData.ChangeCanExecute();
 			try
 			{
+				await UCC.INSTANCE.GetNewsFromRemoteDB();
 				await UCC.INSTANCE.LoadProgramFromRemoteDB();
 				await UCC.INSTANCE.LoadExhibitorsFromRemoteDB();
 				await UCC.INSTANCE.LoadSatelliteFromRemoteDB();
