@@ -1,3 +1,5 @@
+using System.Collections.ObjectModel;
+using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using ALTELIN.ViewModels;
@@ -147,6 +149,28 @@ namespace ALTELIN.Tests
         }
 
         [Fact]
+        public async Task AnExhibitorWithoutLogoShowsNoImageOnItsSatelliteOrItsProfile()
+        {
+            string file = Path.Combine(ServerData, "exhibitors.json");
+            string served = File.ReadAllText(file);
+            try
+            {
+                File.WriteAllText(file, served.Replace("\"helix.jpg\"", "null"));
+                await Load();
+                var page = new Satellite();
+                await Until(() => !((SatellitesVM)page.BindingContext).IsBusy);
+                Assert.Null(Find<Image>(Cells(Find<ListView>(page).Single()).Last()).Single().Source);
+                var helix = new ExhibitorVM((await DataBase.UCC.INSTANCE.GetExhibitors()).Single(e => e.SOCIETE == "Helix Pharma"));
+                Assert.Null(Find<Image>(new ExhibitorProfile(helix))[0].Source);
+            }
+            finally
+            {
+                File.WriteAllText(file, served);
+                await Load();
+            }
+        }
+
+        [Fact]
         public async Task OnAndroidTheSatelliteSearchKeepsTheNamesStartingWithTheText()
         {
             var page = new Satellite();
@@ -186,6 +210,14 @@ namespace ALTELIN.Tests
                 Assert.NotEmpty(rooms);
                 Assert.All(rooms, r => Assert.Equal(picker.Items[room], r));
             }
+
+            var bound = (ObservableCollection<string>)picker.ItemsSource;
+            var replaced = new ObservableCollection<string>(bound);
+            picker.ItemsSource = replaced;
+            bound.Add("Hall B");
+            Assert.Equal(replaced, picker.Items);
+            replaced.Clear();
+            Assert.Empty(picker.Items);
         }
     }
 }

@@ -41,7 +41,7 @@ namespace ALTELIN.ViewModels
 
         public string PathLogo
         {
-            get { return Path.Combine("http://m.congress.example/img/gallery/", _model.LOGO); }
+            get { return String.IsNullOrEmpty(_model.LOGO) ? null : Path.Combine("http://m.congress.example/img/gallery/", _model.LOGO); }
         }
 
         /// <summary>

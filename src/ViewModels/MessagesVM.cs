@@ -31,10 +31,11 @@ namespace ALTELIN.ViewModels
 		/// </summary>
 		async void PopulateObsv()
 		{
-			// Clearing first makes each reload replace the list instead of appending to it.
-			Obsv.Clear ();
-
 			List<Message> newsListAll = await UCC.INSTANCE.GetNewsFromLocalDB ();
+
+			// Clearing once the read is back makes each reload replace the list instead of
+			// appending to it, even when two reloads overlap.
+			Obsv.Clear ();
 
 			// Comparing y to x sorts by DateAdd in descending order, so the newest message comes
 			// first.

@@ -150,15 +150,16 @@ namespace ALTELIN.ViewModels
                 if(string.IsNullOrEmpty(_rel_sat_exh.Exhibitor.LOGO))
                 {
                     // Without an exhibitor logo, a sponsor name in the subtitle picks a fixed
-                    // gallery image. Contains is case-sensitive.
-                    if (_rel_sat_exh.Satellite.Mee_subtitile.Contains("Asahi Kasei"))
+                    // gallery image, else there is no image. Contains is case-sensitive.
+                    if ((_rel_sat_exh.Satellite.Mee_subtitile ?? "").Contains("Asahi Kasei"))
                     {
                         return Path.Combine("http://m.congress.example/img/gallery/", "asahiKasei.jpg");
                     }
-                    else if (_rel_sat_exh.Satellite.Mee_subtitile.Contains("Merck"))
+                    else if ((_rel_sat_exh.Satellite.Mee_subtitile ?? "").Contains("Merck"))
                     {
                         return Path.Combine("http://m.congress.example/img/gallery/", "merck.jpg");
                     }
+                    return null;
                 }
 
                 return Path.Combine("http://m.congress.example/img/gallery/", _rel_sat_exh.Exhibitor.LOGO);

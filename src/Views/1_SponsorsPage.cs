@@ -469,6 +469,7 @@ namespace ALTELIN.Views {
 
             label.FormattedText = fsLabel;
 
+            stackGlobal.Children.Add(titre);
             stackGlobal.Children.Add(label);
 
             var scroll = new ScrollView {

@@ -15,6 +15,11 @@ namespace ALTELIN.Views
 		public static BindableProperty ItemsSourceProperty = BindableProperty.Create<BindablePicker, IEnumerable>(o => o.ItemsSource, null, BindingMode.OneWay, null, OnItemsSourceChanged);
 		public static BindableProperty SelectedItemProperty = BindableProperty.Create<BindablePicker, object>(o => o.SelectedItem, null, BindingMode.OneWay, null, OnSelectedItemChanged);
 
+		/// <summary>
+		/// The handler attached to the current observable source, detached when the source changes.
+		/// </summary>
+		NotifyCollectionChangedEventHandler _sourceChanged;
+
 		public IEnumerable ItemsSource
 		{
 			get { return (IEnumerable)GetValue(ItemsSourceProperty); }
@@ -35,20 +40,22 @@ namespace ALTELIN.Views
 		static void OnItemsSourceChanged(BindableObject bindable, IEnumerable oldvalue, IEnumerable newvalue)
 		{
 			var picker = bindable as BindablePicker;
+			var oldValueAsNotifyCollectionChanged = oldvalue as INotifyCollectionChanged;
+			if (null != oldValueAsNotifyCollectionChanged)
+			{
+				oldValueAsNotifyCollectionChanged.CollectionChanged -= picker._sourceChanged;
+			}
 			var newValueAsNotifyCollectionChanged = newvalue as INotifyCollectionChanged;
 
 			if (null != newValueAsNotifyCollectionChanged)
 			{
-				// Adds and removes in the observable source are mirrored by text, and Remove drops
-				// the first entry with equal text.
-				newValueAsNotifyCollectionChanged.CollectionChanged += (sender, args) =>
+				// Changes in the observable source are mirrored by text: Remove drops the first entry
+				// with equal text, new items go in at their index, and a reset clears the entries.
+				newValueAsNotifyCollectionChanged.CollectionChanged += picker._sourceChanged = (sender, args) =>
 				{
-					if (null != args.NewItems)
+					if (args.Action == NotifyCollectionChangedAction.Reset)
 					{
-						foreach (var item in args.NewItems)
-						{
-							picker.Items.Add((item ?? "").ToString());
-						}
+						picker.Items.Clear();
 					}
 
 					if (null != args.OldItems)
@@ -58,20 +65,27 @@ namespace ALTELIN.Views
 							picker.Items.Remove((item ?? "").ToString());
 						}
 					}
+
+					if (null != args.NewItems)
+					{
+						int index = args.NewStartingIndex;
+						foreach (var item in args.NewItems)
+						{
+							picker.Items.Insert(index < 0 ? picker.Items.Count : index++, (item ?? "").ToString());
+						}
+					}
 				};
 			}
 
-			// A null source returns before Clear, so the entries from the previous source stay
-			// listed.
+			picker.Items.Clear();
 			if (null == newvalue)
 			{
 				return;
 			}
 
-			picker.Items.Clear();
 			foreach (var item in newvalue)
 			{
-				picker.Items.Add(item.ToString());
+				picker.Items.Add((item ?? "").ToString());
 			}
 		}
 
