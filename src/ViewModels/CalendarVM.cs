@@ -23,7 +23,7 @@ namespace ALTELIN.ViewModels
         public CalendarVM()
         {
             Obsv = new ObservableCollection<Grouping<string, ProgramVM>>();
-            PopulateExhibitor();
+            PopulateCalendar();
         }
 
         #region ProprietyChanged
@@ -53,7 +53,7 @@ namespace ALTELIN.ViewModels
 
 
         #region Populate
-        public async void PopulateExhibitor()
+        public async void PopulateCalendar()
         {
             try
             {

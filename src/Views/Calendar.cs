@@ -101,16 +101,16 @@ namespace ALTELIN.Views
                 };
                 labelListMod.SetBinding(Label.TextProperty, "ListMod");
 
-                var labelMaxDateFrom = new Label
+                var labelRoom = new Label
                 {
                     Style = StyleApp.maxMinDate
                 };
-                labelMaxDateFrom.SetBinding(Label.TextProperty, "CRO_NAME");
+                labelRoom.SetBinding(Label.TextProperty, "CRO_NAME");
 
                 var layoutContent = new StackLayout
                 {
                     Padding = 15,
-                    Children = { labelSef, labelSes, labelPrs, labelMaxDateFrom, labelPrsDate, labelListMod }
+                    Children = { labelSef, labelSes, labelPrs, labelRoom, labelPrsDate, labelListMod }
                 };
 
                 layoutContent.SetBinding(VisualElement.BackgroundColorProperty, "ColorCell");

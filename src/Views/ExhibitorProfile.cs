@@ -88,13 +88,13 @@ namespace ALTELIN.Views
             };
             logo.SetBinding(Image.SourceProperty, "PathLogo");
 
-            Label stand = new Label
+            Label name = new Label
             {
                 Style = TitleProfile,
                 VerticalTextAlignment= TextAlignment.Center,
             };
 
-            stand.SetBinding(Label.TextProperty, "SOCIETE");
+            name.SetBinding(Label.TextProperty, "SOCIETE");
 
             Label standLocation = new Label
             {
@@ -114,7 +114,7 @@ namespace ALTELIN.Views
             {
                 Children =
                 {
-                    stand,
+                    name,
                     standLocation,
                     LocationMap
                 }
@@ -152,7 +152,7 @@ namespace ALTELIN.Views
                 }
             };
 
-            Label textGen = new Label
+            Label textSat = new Label
             {
                 Style = TextInfoGen,
                 BackgroundColor = COLOR_PAIR
@@ -160,7 +160,7 @@ namespace ALTELIN.Views
 
             // This label sits under the "Satellite symposium" header and shows DateHeure, the
             // symposium timing.
-            textGen.SetBinding(Label.TextProperty, "DateHeure");
+            textSat.SetBinding(Label.TextProperty, "DateHeure");
 
 
             StackLayout pairDateHour = new StackLayout
@@ -169,7 +169,7 @@ namespace ALTELIN.Views
                 BackgroundColor = COLOR_PAIR,
                 Children =
                 {
-                    textGen
+                    textSat
                 }
             };
 
@@ -215,22 +215,22 @@ namespace ALTELIN.Views
 
             stackSatInfo.GestureRecognizers.Add(gestureSat);
 
-            Label textSat = new Label
+            Label textGen = new Label
             {
                 Style = TextInfoGen,
                 BackgroundColor = COLOR_PAIR,
             };
 
             // This label sits under the "General Information" header, filled from F8.
-            textSat.SetBinding(Label.TextProperty, "F8");
+            textGen.SetBinding(Label.TextProperty, "F8");
 
-            StackLayout pairSatellite = new StackLayout
+            StackLayout pairGen = new StackLayout
             {
                 Padding = 13,
                 BackgroundColor= COLOR_PAIR,
                 Children =
                 {
-                    textSat
+                    textGen
                 }
             };
 
@@ -243,7 +243,7 @@ namespace ALTELIN.Views
                 Children =
                 {
                     stackGen,
-                    pairSatellite
+                    pairGen
                 }
             };
 

@@ -88,17 +88,17 @@ namespace ALTELIN.Views
 
 			// Selection is cleared after navigating so the same exhibitor can be opened again;
 			// clearing raises ItemSelected with null, which the guard ignores.
-			ListExhibitorPage.ItemSelected += (e, s) =>
+			ListExhibitorPage.ItemSelected += (sender, e) =>
 			{
-				if (s.SelectedItem == null)
+				if (e.SelectedItem == null)
 				{
 					return;
 				}
 
 				// The cast yields null if the item is not an ExhibitorVM, and the profile page
 				// then receives null.
-				this.Navigation.PushAsync(new ExhibitorProfile(s.SelectedItem as ExhibitorVM));
-				((ListView)e).SelectedItem = null;
+				this.Navigation.PushAsync(new ExhibitorProfile(e.SelectedItem as ExhibitorVM));
+				((ListView)sender).SelectedItem = null;
 			};
 
 
@@ -154,25 +154,25 @@ namespace ALTELIN.Views
 		{
             // The banner and its link are picked together, so the image and the site it opens
             // always match.
-            TapGestureRecognizer tapViewMovie = new TapGestureRecognizer();
+            TapGestureRecognizer tapBanner = new TapGestureRecognizer();
             // Device-local time is compared, so the switch happens at that wall-clock time in
             // whatever time zone the device is set to.
             if (DateTime.Compare(DateTime.Now, new DateTime(2016, 03, 15, 12, 30, 0)) > 0)
             {
                 banniereBrimeto.Source = "BannerB.png";
-                tapViewMovie.Tapped += (s, e) => Device.OpenUri(new Uri("http://www.bannersponsor.example/ORI/"));
+                tapBanner.Tapped += (s, e) => Device.OpenUri(new Uri("http://www.bannersponsor.example/ORI/"));
             }
             else
             {
                 banniereBrimeto.Source = "BannerA.png";
-                tapViewMovie.Tapped += (s, e) => Device.OpenUri(new Uri("http://www.bannersponsor.example/ICUFuture"));
+                tapBanner.Tapped += (s, e) => Device.OpenUri(new Uri("http://www.bannersponsor.example/ICUFuture"));
             }
 
 
             // Clearing first keeps repeated appearances from stacking taps that would open the
             // site several times.
             banniereBrimeto.GestureRecognizers.Clear();
-            banniereBrimeto.GestureRecognizers.Add(tapViewMovie);
+            banniereBrimeto.GestureRecognizers.Add(tapBanner);
 		}
 
 	}

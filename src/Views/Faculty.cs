@@ -72,19 +72,19 @@ namespace ALTELIN.Views
 
 			// Clearing the selection after navigating lets the same speaker be opened twice; the
 			// null that clearing produces is skipped.
-			ListPage.ItemSelected += (e, s) =>
+			ListPage.ItemSelected += (sender, e) =>
 			{
-				if (s.SelectedItem == null)
+				if (e.SelectedItem == null)
 				{
 					return;
 				}
 				// The cast throws NullReferenceException if the item is not a ProgramVM. The name
 				// is last name then first name, e.g. "Smith John", and is the only value handed to
 				// the speaker page.
-				string name = (s.SelectedItem as ProgramVM).SpeakLN + " " +(s.SelectedItem as ProgramVM).SpeakFN;
+				string name = (e.SelectedItem as ProgramVM).SpeakLN + " " +(e.SelectedItem as ProgramVM).SpeakFN;
 
 				this.Navigation.PushAsync(new FacultySpeaker(string.Empty, string.Empty, name));
-				((ListView)e).SelectedItem = null;
+				((ListView)sender).SelectedItem = null;
 			};
 
 			// Only iOS gets a search bar; on other platforms the list cannot be filtered from this

@@ -174,12 +174,12 @@ namespace ALTELIN.Views
                 var name = new Label { Style = StyleApp.SesName };
                 name.SetBinding(Label.TextProperty, "SES_NAME");
                  
-                var lblRoom = new Label{ Style  = StyleApp.maxMinDate };
-                lblRoom.SetBinding(Label.TextProperty, "DateMinMaxWithDay");
+                var lblDate = new Label{ Style  = StyleApp.maxMinDate };
+                lblDate.SetBinding(Label.TextProperty, "DateMinMaxWithDay");
 
-                var lblmypresentation = new Label { Style = StyleApp.maxMinDate };
+                var lblRoom = new Label { Style = StyleApp.maxMinDate };
 
-                lblmypresentation.SetBinding(Label.TextProperty, "CRO_NAME");
+                lblRoom.SetBinding(Label.TextProperty, "CRO_NAME");
 
                 var stackCell = new StackLayout
                 {
@@ -187,8 +187,8 @@ namespace ALTELIN.Views
                     Children = 
                     {
                       name,
-                      lblmypresentation,
-                      lblRoom
+                      lblRoom,
+                      lblDate
                     }
                 
                 };
@@ -207,19 +207,19 @@ namespace ALTELIN.Views
                 var name = new Label { Style = StyleApp.SesName };
                 name.SetBinding(Label.TextProperty, "PRS_NAME");
                  
-                var lblRoom = new Label { Style = StyleApp.maxMinDate };
-                lblRoom.SetBinding(Label.TextProperty, "DATE_PRS");
+                var lblDate = new Label { Style = StyleApp.maxMinDate };
+                lblDate.SetBinding(Label.TextProperty, "DATE_PRS");
 
-                var lblmypresentation = new Label { Style = StyleApp.maxMinDate };
-                lblmypresentation.SetBinding(Label.TextProperty, "CRO_NAME");
+                var lblRoom = new Label { Style = StyleApp.maxMinDate };
+                lblRoom.SetBinding(Label.TextProperty, "CRO_NAME");
                 var stackCell = new StackLayout
                 {
                     Padding = 15 ,
                     Children = 
                     {
                       name,
-                      lblmypresentation,
-                      lblRoom
+                      lblRoom,
+                      lblDate
                     }
                 
                 };

@@ -40,9 +40,9 @@ namespace ALTELIN.Views
 					new RowDefinition { Height = new GridLength (1, GridUnitType.Star) });
 
 			// One star column, so both the scroll view and the banner fill the full page width.
-			var parIndex = Enumerable.Range (0, 1).ToList ();
+			var columnIndex = Enumerable.Range (0, 1).ToList ();
 			{
-				foreach (var item in parIndex)
+				foreach (var item in columnIndex)
 					grid.ColumnDefinitions.Add (
 						new ColumnDefinition { Width = new GridLength (1, GridUnitType.Star) });
 

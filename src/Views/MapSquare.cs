@@ -30,9 +30,9 @@ namespace ALTELIN.Views
                 gridInfo.RowDefinitions.Add(new RowDefinition { Height = new GridLength(1, GridUnitType.Star) });
             }
 
-            var rowColumn = Enumerable.Range(0, 1).ToList();
+            var columnRange = Enumerable.Range(0, 1).ToList();
 
-            foreach (var row in rowColumn)
+            foreach (var column in columnRange)
             {
                 gridInfo.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
             }

@@ -82,7 +82,7 @@ namespace ALTELIN.Views
 
 			var mapExhibitor = new MapZoom { HorizontalOptions = LayoutOptions.FillAndExpand, VerticalOptions = LayoutOptions.Start, MapExhibitor = true };
 			// The map reads the stand location from PAR_ID_String on the exhibitor view model.
-			mapExhibitor.SetBinding (MapZoom.MyProperty, "PAR_ID_String");
+			mapExhibitor.SetBinding (MapZoom.MapPathProperty, "PAR_ID_String");
 
 			banniereBrimeto.Aspect = Aspect.Fill;
 

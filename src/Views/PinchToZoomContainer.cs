@@ -10,13 +10,13 @@ namespace ALTELIN.Views
 		/// <summary>
 		/// Exposes MapPath as a bindable property, one-way and null by default.
 		/// </summary>
-		public static readonly BindableProperty MyProperty =
+		public static readonly BindableProperty MapPathProperty =
 			BindableProperty.Create((MapZoom w) => w.MapPath, default(string), BindingMode.OneWay);
 
 		public string MapPath
 		{
-			get { return (string)GetValue(MyProperty); }
-			set { SetValue(MyProperty, value); }
+			get { return (string)GetValue(MapPathProperty); }
+			set { SetValue(MapPathProperty, value); }
 		}
 
 		bool _MapExhibitor;

@@ -37,22 +37,22 @@ namespace ALTELIN.Views
 
 			if (Device.OS == TargetPlatform.WinPhone)
 			{
-				Label label1 = new Label ()
+				Label labelTitle = new Label ()
 				{
 					Text = "Profile",
 					TextColor = StyleApp.COLOR_TITLE_WP,
 					FontSize = 60
 				};
 
-				StackLayout stack2 = new StackLayout ()
+				StackLayout stackTitle = new StackLayout ()
 				{
 					Padding = new Thickness (25, 10, 25, 10),
 					Children = 
 					{ 
-						label1
+						labelTitle
 					}
 				};
-				stackScanInformation.Children.Add (stack2);
+				stackScanInformation.Children.Add (stackTitle);
 			}
 				
 			Label labelEntree = new Label ()

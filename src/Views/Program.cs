@@ -26,28 +26,28 @@ namespace ALTELIN.Views
 			this.SetBinding (ContentPage.IsBusyProperty, "IsBusy");
 			NavigationPage.SetHasNavigationBar (this, true);
 
-			StackLayout stack1 = new StackLayout();
+			StackLayout stackPage = new StackLayout();
 
 			// Only Windows Phone gets a large in-page title label.
 			if (Device.OS == TargetPlatform.WinPhone)
 			{
-				Label label1 = new Label ()
+				Label labelTitle = new Label ()
 					{
 						Text = "Program",
 						TextColor = StyleApp.COLOR_TITLE_WP,
 						FontSize = 60
 					};
 
-				StackLayout stack2 = new StackLayout ()
+				StackLayout stackTitle = new StackLayout ()
 					{
 						Padding = new Thickness (25, 10, 25, 10),
 						Children = 
 						{ 
-							label1
+							labelTitle
 						}
 					};
 
-				stack1.Children.Add (stack2);
+				stackPage.Children.Add (stackTitle);
 			}
 
 			Label labelDateLibelle = new Label(){TextColor = Color.Black, Text="Select a date: "};
@@ -103,7 +103,7 @@ namespace ALTELIN.Views
 					pickerDate
 				}
 			};
-			stack1.Children.Add (stackDate);
+			stackPage.Children.Add (stackDate);
 
 			StackLayout stackRoom = new StackLayout()
 			{
@@ -115,7 +115,7 @@ namespace ALTELIN.Views
 					pickerRoom
 				}
 			};
-			stack1.Children.Add (stackRoom);
+			stackPage.Children.Add (stackRoom);
 
 			StackLayout stackSpeakers= new StackLayout()
 			{
@@ -127,11 +127,11 @@ namespace ALTELIN.Views
 					pickerSpeaker
 				}
 			};
-			stack1.Children.Add (stackSpeakers);
+			stackPage.Children.Add (stackSpeakers);
 			// Added last so the search button sits below the three filters.
-			stack1.Children.Add (stackProgramFilter);
+			stackPage.Children.Add (stackProgramFilter);
 
-			Content = stack1;
+			Content = stackPage;
 		}
 	}
 }

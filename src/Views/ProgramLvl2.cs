@@ -76,8 +76,8 @@ namespace ALTELIN.Views
         {
             public CellPresentation()
             {
-                Label sefName = new Label() { Style = StyleApp.SefName };
-                sefName.SetBinding(Label.TextProperty, "PRS_NAME");
+                Label prsName = new Label() { Style = StyleApp.SefName };
+                prsName.SetBinding(Label.TextProperty, "PRS_NAME");
 
                 Label prsDate = new Label() { Style = StyleApp.PrsDate };
                 prsDate.SetBinding(Label.TextProperty, "DATE_PRS");
@@ -96,7 +96,7 @@ namespace ALTELIN.Views
                     Padding = 15,
                     Children =
                     {
-                        sefName,
+                        prsName,
                         strCro,
                         prsDate,
                         listMod,

@@ -78,8 +78,8 @@ namespace ALTELIN.Views
         {
             public CellPresentation()
             {
-                Label sefName = new Label() { Style = StyleApp.SesName };
-                sefName.SetBinding(Label.TextProperty, "SES_NAME");
+                Label sesName = new Label() { Style = StyleApp.SesName };
+                sesName.SetBinding(Label.TextProperty, "SES_NAME");
 
                 Label sesMinMax = new Label() { Style = StyleApp.maxMinDate };
                 // DateMinMax shows the session's time span.
@@ -93,7 +93,7 @@ namespace ALTELIN.Views
                     Padding = 15,
                     Children =
                     {
-                        sefName,
+                        sesName,
                         strCro,
                         sesMinMax,      
                     }

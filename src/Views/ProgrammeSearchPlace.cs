@@ -57,13 +57,13 @@ namespace ALTELIN.Views
 
             // Clearing the selection lets the same room be opened again; the null that clearing
             // raises is ignored.
-            _listView.ItemSelected += (e, s) =>
+            _listView.ItemSelected += (sender, e) =>
             {
-                if (s.SelectedItem == null) return;
+                if (e.SelectedItem == null) return;
                 // The tapped room name replaces the incoming room filter for the next page.
-                var companie = (s.SelectedItem as CategorieRooms).NomRooms;
-                Navigation.PushAsync(new ProgramPresentation(_date, companie, _lnAndfnSpeaker));
-                ((ListView)e).SelectedItem = null; //de-select
+                var room = (e.SelectedItem as CategorieRooms).NomRooms;
+                Navigation.PushAsync(new ProgramPresentation(_date, room, _lnAndfnSpeaker));
+                ((ListView)sender).SelectedItem = null; //de-select
             };
             stackLayout.Children.Add(_listView);
             Content = stackLayout;

@@ -94,24 +94,23 @@ namespace ALTELIN.Views
 
         void GenerateDisplay()
         {
-            // The recognizer names run opposite to their values. The one numbered 5 sets 1 and is
-            // attached to img1, so tapping the nth star from the left gives a rating of n.
-            var tapGestureRecognizer5 = new TapGestureRecognizer();
-            tapGestureRecognizer5.Tapped += (sender, e) => { ShowRating(1); };
-            var tapGestureRecognizer4 = new TapGestureRecognizer();
-            tapGestureRecognizer4.Tapped += (sender, e) => { ShowRating(2); };
+            // Tapping the nth star from the left gives a rating of n.
+            var tapGestureRecognizer1 = new TapGestureRecognizer();
+            tapGestureRecognizer1.Tapped += (sender, e) => { ShowRating(1); };
+            var tapGestureRecognizer2 = new TapGestureRecognizer();
+            tapGestureRecognizer2.Tapped += (sender, e) => { ShowRating(2); };
             var tapGestureRecognizer3 = new TapGestureRecognizer();
             tapGestureRecognizer3.Tapped += (sender, e) => { ShowRating(3); };
-            var tapGestureRecognizer2 = new TapGestureRecognizer();
-            tapGestureRecognizer2.Tapped += (sender, e) => { ShowRating(4); };
-            var tapGestureRecognizer1 = new TapGestureRecognizer();
-            tapGestureRecognizer1.Tapped += (sender, e) => { ShowRating(5); };
+            var tapGestureRecognizer4 = new TapGestureRecognizer();
+            tapGestureRecognizer4.Tapped += (sender, e) => { ShowRating(4); };
+            var tapGestureRecognizer5 = new TapGestureRecognizer();
+            tapGestureRecognizer5.Tapped += (sender, e) => { ShowRating(5); };
             
-            img1.GestureRecognizers.Add(tapGestureRecognizer5);
-            img2.GestureRecognizers.Add(tapGestureRecognizer4);
+            img1.GestureRecognizers.Add(tapGestureRecognizer1);
+            img2.GestureRecognizers.Add(tapGestureRecognizer2);
             img3.GestureRecognizers.Add(tapGestureRecognizer3);
-            img4.GestureRecognizers.Add(tapGestureRecognizer2);
-            img5.GestureRecognizers.Add(tapGestureRecognizer1);
+            img4.GestureRecognizers.Add(tapGestureRecognizer4);
+            img5.GestureRecognizers.Add(tapGestureRecognizer5);
 
             // Gives every image its off source. Rating already defaults to 0, so this stores no
             // new value and raises no change.

@@ -51,14 +51,14 @@ namespace ALTELIN.Views
             // Rows come from the view model's Obsv collection, and each row is drawn by
             // CellCategorieSponsor.
             lvCategorie.SetBinding(ItemsView<Cell>.ItemsSourceProperty, "Obsv");
-            lvCategorie.ItemSelected += listSponsorPlatinum_ItemSelected;
+            lvCategorie.ItemSelected += lvCategorie_ItemSelected;
 
             stack.Children.Add(lvCategorie);
 
             Content = stack;
         }
 
-        public void listSponsorPlatinum_ItemSelected(object sender, SelectedItemChangedEventArgs e)
+        public void lvCategorie_ItemSelected(object sender, SelectedItemChangedEventArgs e)
         {
             // Clearing the selection at the end of this handler raises this event again with null,
             // and this return ends that second call. Clearing it lets the same row be tapped
