@@ -22,11 +22,11 @@ namespace ALTELIN
                     // Both branches build the same root page, so the platform check has no effect
                     // on the result. Once built, the page is cached and later calls return it
                     // without rebuilding.
-                    _mainPage = new NavigationPage((Page)new Pub(5));
+                    _mainPage = new NavigationPage(new Pub(5));
                 }
                 else
                 {
-                    _mainPage = new NavigationPage((Page)new Pub(5));
+                    _mainPage = new NavigationPage(new Pub(5));
                 }
             }
             return _mainPage;

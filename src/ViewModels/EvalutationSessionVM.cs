@@ -100,12 +100,11 @@ namespace ALTELIN.ViewModels
 
 
                 //On place les sessions dans le data binding
-                List<Program> listS = listSession;
                 List<ProgramVM> listProgram = new List<ProgramVM>();
                 // Colours alternate by position in the order GetSessions returns, before sorting
                 // and grouping.
                 bool flipFlop = true;
-                foreach (Program program in listS)
+                foreach (Program program in listSession)
                 {
                     ProgramVM pr = new ProgramVM(program);
                     SearchProgram.Add(program);

@@ -49,7 +49,7 @@ namespace ALTELIN.ViewModels
 		{
 			// Upper-casing leaves the numeric date unchanged. The string serves as a per-day sort
 			// key.
-			get{ return Mee_DateFrom.ToString ().ToUpper ();}
+			get{ return Mee_DateFrom.ToUpper ();}
 		}
 
 		/// <summary>

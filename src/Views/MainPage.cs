@@ -151,7 +151,7 @@ namespace ALTELIN.Views
 			{ 
 				ToolbarItem refreshMenu = new ToolbarItem
 				{
-					Icon = (FileImageSource)"refresh.png",
+					Icon = "refresh.png",
 					Text = "Refresh",
 					Priority = 1,
 					Order = ToolbarItemOrder.Primary
