@@ -10,13 +10,15 @@ using ALTELIN.Start;
 using Xamarin.Forms;
 using Xunit;
 
+[assembly: CollectionBehavior(CollectionBehavior.CollectionPerAssembly)]
+
 namespace ALTELIN.Tests
 {
     /// <summary>
     /// One congress for the whole run: a fresh store, the server stand-in on a free port serving a
     /// copy of its data, and the phone stand-in installed as the start installs it. The tests run
-    /// one at a time on one thread (xunit.runner.json), which plays the phone's main thread: what
-    /// the view models load comes back to it, as on a phone.
+    /// one at a time (one collection) on one thread (xunit.runner.json), which plays the phone's
+    /// main thread: what the view models load comes back to it, as on a phone.
     /// </summary>
     public static class Congress
     {
